@@ -313,7 +313,7 @@ public class LoadSaveAll : MonoBehaviour
                             fieldObjectList[i].transform.GetChild(3).gameObject.SetActive(true);
 
                             //Plant count fsm required workers should be set to 4 when restored
-                            containerFsm.GetComponents<PlayMakerFSM>()[2].FsmVariables.GetFsmInt("requiredWorkers").Value = 4;
+                            containerFsm.GetComponents<PlayMakerFSM>()[1].FsmVariables.GetFsmInt("requiredWorkers").Value = 4;
 
                         }
                     }

@@ -37,10 +37,10 @@ namespace GameDataEditor
                         {
                             using (CryptoStream stream2 = new CryptoStream(stream, transform, CryptoStreamMode.Read))
                             {
-                                // A single Read may return fewer bytes than available, so only
-                                // count bytes are decoded; padding makes plaintext shorter than
-                                // the ciphertext buffer.
-                                int count = stream2.Read(buffer2, 0, buffer2.Length);
+                                // A single Read may return fewer bytes than available, so it
+                                // reads on to the end; only count bytes are decoded, as padding
+                                // makes plaintext shorter than the ciphertext buffer.
+                                int count = stream2.ReadAtLeast(buffer2, buffer2.Length, false);
                                 str = Encoding.UTF8.GetString(buffer2, 0, count);
                             }
                         }

@@ -1,0 +1,10 @@
+namespace GameDataEditor
+{
+    /// <summary>
+    /// Names of the schemas that items belong to.
+    /// </summary>
+    public class GDESchemaKeys
+    {
+        public static string HousingArea = "HousingArea";
+    }
+}

@@ -1,0 +1,29 @@
+namespace GameDataEditor
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// A StorageArea item: a storage's icons and capacity.
+    /// </summary>
+    public class GDEStorageAreaData : GDEItemData
+    {
+        public GDEStorageAreaData(string key) : base(key, "StorageArea")
+        {
+        }
+
+        public Texture2D isoIcon
+        {
+            get { return Get("isoIcon", path => Resources.Load<Texture2D>((string)path)); }
+        }
+
+        public Texture2D isoIconBusy
+        {
+            get { return Get("isoIconBusy", path => Resources.Load<Texture2D>((string)path)); }
+        }
+
+        public float capacityInKgs
+        {
+            get { return Get("capacityInKgs", GDEExtensionMethods.ToFloat); }
+        }
+    }
+}
