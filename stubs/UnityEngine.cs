@@ -252,9 +252,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 
     /// <summary>
