@@ -68,12 +68,18 @@ namespace GameDataEditor
 
         public static bool TryGetUnityObjectList<T>(this Dictionary<string, object> data, string field, out List<T> value) where T : UnityEngine.Object
         {
-            return data.TryGetList(field, out value, item => Resources.Load<T>((string)item));
+            return data.TryGetList(field, out value, ToUnityObject<T>);
         }
 
         public static float ToFloat(object value)
         {
             return Convert.ToSingle(value, CultureInfo.InvariantCulture);
+        }
+
+        // A Unity object field holds the asset's path.
+        public static T ToUnityObject<T>(object path) where T : UnityEngine.Object
+        {
+            return Resources.Load<T>((string)path);
         }
 
         // A list stored with its own element type is handed back as it is, so that adding to it

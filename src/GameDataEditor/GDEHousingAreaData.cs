@@ -14,7 +14,7 @@ namespace GameDataEditor
 
         public Texture2D isoIcon
         {
-            get { return Get("isoIcon", path => Resources.Load<Texture2D>((string)path)); }
+            get { return Get("isoIcon", GDEExtensionMethods.ToUnityObject<Texture2D>); }
         }
 
         public bool lockStatus

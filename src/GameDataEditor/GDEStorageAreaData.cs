@@ -13,12 +13,12 @@ namespace GameDataEditor
 
         public Texture2D isoIcon
         {
-            get { return Get("isoIcon", path => Resources.Load<Texture2D>((string)path)); }
+            get { return Get("isoIcon", GDEExtensionMethods.ToUnityObject<Texture2D>); }
         }
 
         public Texture2D isoIconBusy
         {
-            get { return Get("isoIconBusy", path => Resources.Load<Texture2D>((string)path)); }
+            get { return Get("isoIconBusy", GDEExtensionMethods.ToUnityObject<Texture2D>); }
         }
 
         public float capacityInKgs
