@@ -270,7 +270,7 @@ public class LoadSaveAll : MonoBehaviour
                     // Container FSM order: [0] soil and plant values, [1] plant count, [2] growth.
                     PlayMakerFSM plantCountFsm = go.GetComponents<PlayMakerFSM>()[1];
                     plantCountFsm.FsmVariables.GetFsmBool("pluckingOrdered").Value = fdata.pluckingOrdered;
-                    UnityEngine.Debug.Log("Age counter plucking ordered " + containerFsm.FsmVariables.GetFsmBool("pluckingOrdered").Value);
+                    UnityEngine.Debug.Log("Age counter plucking ordered " + plantCountFsm.FsmVariables.GetFsmBool("pluckingOrdered").Value);
                     plantCountFsm.FsmVariables.GetFsmInt("ageInDays").Value = fdata.ageInDaysAC;
                     UnityEngine.Debug.Log("age in days in farm age counter " + plantCountFsm.FsmVariables.GetFsmInt("ageInDays").Value);
 

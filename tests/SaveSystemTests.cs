@@ -49,8 +49,13 @@ public class SaveSystemTests : GameTest
     {
         SaveChangedScene();
         LoadSaveAll scene = Build();
-        Enter(new LoadAllGamedata { loadSaveManagerObject = Of(scene) });
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Enter(new LoadAllGamedata { loadSaveManagerObject = Of(scene) }); }
+        finally { Console.SetOut(console); }
 
+        Assert.Contains("Age counter plucking ordered True", log.ToString());
         Assert.Equal("750", scene.moneyText.text);
         Assert.Equal(new[] { 750, 6, 3, 1 }, new[] { "money", "maxWorkers", "workers", "deployed" }.Select(k => new GDEGameDataData(k).gameItem));
         Assert.Contains("updateOnDeployment", Component(scene.gameManager, 6).SentEvents);
