@@ -23,4 +23,15 @@ public abstract class GameTest
         action.OnEnter();
         Assert.True(action.Finished);
     }
+
+    // What the code run here writes to the console, the host's log stand-in included.
+    protected static string Output(System.Action run)
+    {
+        TextWriter console = System.Console.Out;
+        StringWriter output = new StringWriter();
+        System.Console.SetOut(output);
+        try { run(); }
+        finally { System.Console.SetOut(console); }
+        return output.ToString();
+    }
 }

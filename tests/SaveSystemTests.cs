@@ -49,13 +49,9 @@ public class SaveSystemTests : GameTest
     {
         SaveChangedScene();
         LoadSaveAll scene = Build();
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { Enter(new LoadAllGamedata { loadSaveManagerObject = Of(scene) }); }
-        finally { Console.SetOut(console); }
+        string log = Output(() => Enter(new LoadAllGamedata { loadSaveManagerObject = Of(scene) }));
 
-        Assert.Contains("Age counter plucking ordered True", log.ToString());
+        Assert.Contains("Age counter plucking ordered True", log);
         Assert.Equal("750", scene.moneyText.text);
         Assert.Equal(new[] { 750, 6, 3, 1 }, new[] { "money", "maxWorkers", "workers", "deployed" }.Select(k => new GDEGameDataData(k).gameItem));
         Assert.Contains("updateOnDeployment", Component(scene.gameManager, 6).SentEvents);
@@ -191,28 +187,14 @@ public class SaveSystemTests : GameTest
     [Fact]
     public void ExampleRunsActionsFromItsCommandLine()
     {
-        TextWriter console = Console.Out;
-        Func<string[], string> run = args =>
-        {
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            Assert.Equal(0, Program.Main(args));
-            return output.ToString();
-        };
-        try
-        {
-            run(new[] { "recipe", "Green", "first try", "save", "log", "started" });
-            string loaded = run(new[] { "load" });
-            Assert.Contains("money: 500", loaded);
-            Assert.Contains("recipe: Green (first try), 2 steps", loaded);
-            string deleted = run(new[] { "delete", "load" });
-            Assert.Contains("money: 0", deleted);
-            Assert.DoesNotContain("recipe:", deleted);
-            Assert.Equal(new[] { "started" }, File.ReadAllLines(BinarySerializer.GetFilePath(BinarySerializer.PermanentLogName)));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        Func<string[], string> run = args => Output(() => Assert.Equal(0, Program.Main(args)));
+        run(new[] { "recipe", "Green", "first try", "save", "log", "started" });
+        string loaded = run(new[] { "load" });
+        Assert.Contains("money: 500", loaded);
+        Assert.Contains("recipe: Green (first try), 2 steps", loaded);
+        string deleted = run(new[] { "delete", "load" });
+        Assert.Contains("money: 0", deleted);
+        Assert.DoesNotContain("recipe:", deleted);
+        Assert.Equal(new[] { "started" }, File.ReadAllLines(BinarySerializer.GetFilePath(BinarySerializer.PermanentLogName)));
     }
 }
