@@ -20,28 +20,28 @@ namespace GameDataEditor
 
         public string Decrypt(byte[] cipherTextBytes)
         {
-            string str = string.Empty;
+            string plainText = string.Empty;
             try
             {
-                Rfc2898DeriveBytes bytes = new Rfc2898DeriveBytes(this.Pass, this.Salt);
+                Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(this.Pass, this.Salt);
                 // 0x20 bytes gives a 256-bit key; Pass and Salt must match the values used to
                 // encrypt or decryption fails.
-                byte[] buffer = bytes.GetBytes(0x20);
-                byte[] buffer2 = new byte[cipherTextBytes.Length];
-                using (RijndaelManaged managed = new RijndaelManaged())
+                byte[] key = keyDerivation.GetBytes(0x20);
+                byte[] plainTextBytes = new byte[cipherTextBytes.Length];
+                using (RijndaelManaged rijndael = new RijndaelManaged())
                 {
-                    managed.Mode = CipherMode.CBC;
-                    using (ICryptoTransform transform = managed.CreateDecryptor(buffer, this.IV))
+                    rijndael.Mode = CipherMode.CBC;
+                    using (ICryptoTransform decryptor = rijndael.CreateDecryptor(key, this.IV))
                     {
-                        using (MemoryStream stream = new MemoryStream(cipherTextBytes))
+                        using (MemoryStream cipherStream = new MemoryStream(cipherTextBytes))
                         {
-                            using (CryptoStream stream2 = new CryptoStream(stream, transform, CryptoStreamMode.Read))
+                            using (CryptoStream cryptoStream = new CryptoStream(cipherStream, decryptor, CryptoStreamMode.Read))
                             {
                                 // A single Read may return fewer bytes than available, so it
                                 // reads on to the end; only count bytes are decoded, as padding
                                 // makes plaintext shorter than the ciphertext buffer.
-                                int count = stream2.ReadAtLeast(buffer2, buffer2.Length, false);
-                                str = Encoding.UTF8.GetString(buffer2, 0, count);
+                                int count = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
+                                plainText = Encoding.UTF8.GetString(plainTextBytes, 0, count);
                             }
                         }
                     }
@@ -52,7 +52,7 @@ namespace GameDataEditor
                 // Any failure is logged and an empty string is returned instead of throwing.
                 Debug.LogException(exception);
             }
-            return str;
+            return plainText;
         }
     }
 }
