@@ -202,10 +202,10 @@ public class LoadSaveAll : MonoBehaviour
                 for (int j = 0; j < leafarray.Length; j++)
                 {
                     // Get returns object; the unboxing cast needs the array to hold ints.
-                    int larray = (int)((object)leafarray.Get(j));
-                    sdata.leafAmountKgs[j] = larray;
+                    int leafAmount = (int)leafarray.Get(j);
+                    sdata.leafAmountKgs[j] = leafAmount;
 
-                    UnityEngine.Debug.Log(larray);
+                    UnityEngine.Debug.Log(leafAmount);
                 }
                 sdata.totalKgs = leavesfsm.FsmVariables.GetFsmInt("totalKgs").Value;
             }
@@ -313,7 +313,7 @@ public class LoadSaveAll : MonoBehaviour
                             fieldObjectList[i].transform.GetChild(3).gameObject.SetActive(true);
 
                             //Plant count fsm required workers should be set to 4 when restored
-                            containerFsm.GetComponents<PlayMakerFSM>()[1].FsmVariables.GetFsmInt("requiredWorkers").Value = 4;
+                            plantCountFsm.FsmVariables.GetFsmInt("requiredWorkers").Value = 4;
 
                         }
                     }
@@ -391,10 +391,7 @@ public class LoadSaveAll : MonoBehaviour
                 PlayMakerFSM plantCountFsm = farmcon.GetComponents<PlayMakerFSM>()[1];
                 fdata.pluckingOrdered = plantCountFsm.FsmVariables.GetFsmBool("pluckingOrdered").Value;
                 UnityEngine.Debug.Log("PLucking orderd save as " + fdata.pluckingOrdered);
-                int idPC = plantCountFsm.FsmVariables.GetFsmInt("ageInDays").Value;
-
-                
-                fdata.ageInDaysAC = idPC;
+                fdata.ageInDaysAC = plantCountFsm.FsmVariables.GetFsmInt("ageInDays").Value;
 
                 //Growth Stuff
                 PlayMakerFSM growFsm = farmcon.GetComponents<PlayMakerFSM>()[2];
