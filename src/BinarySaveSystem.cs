@@ -75,12 +75,11 @@ public class DeleteAllGameDataAction : FsmStateAction
 	}
 	public override void OnEnter()
 	{
-		// Despite its name, SaveAllData here calls DeleteSaveGame and removes the save file.
-		SaveAllData();
+		DeleteAllData();
 		Finish();
 	}
 
-	public void SaveAllData()
+	public void DeleteAllData()
 	{
 		this.loadSaveManagerObject.Value.GetComponent<LoadSaveAll>().DeleteSaveGame();
 	}
